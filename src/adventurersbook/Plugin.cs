@@ -1,10 +1,8 @@
 using BepInEx;
-using BepInEx.Configuration;
 using HarmonyLib;
 using DiskCardGame;
 using System.Collections.Generic;
 using UnityEngine;
-using Pixelplacement;
 using BepInEx.Logging;
 
 namespace adventurersbook
