@@ -69,10 +69,12 @@ public class RuleBookController : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        GameObject pagePrefab = new("AbilityPage");
-        pagePrefab.AddComponent<AbilityPage>();
         foreach (Ability ability in new[] { Ability.Flying, Ability.Sharp })
+        {
+            GameObject pagePrefab = new("AbilityPage");
+            pagePrefab.AddComponent<AbilityPage>();
             PageData.Add(new() { abilityPage = true, ability = ability, headerText = ability.ToString(), pagePrefab = pagePrefab, fillerAbilityIds = new() { (int)ability } });
+        }
     }
 
     void Start() { }
