@@ -12,6 +12,7 @@ public class Object
     public string name;
     public static Object Instantiate(Object original) => ((GameObject)original).Copy(null);
     public static void DontDestroyOnLoad(Object target) { }
+    public static void Destroy(Object obj) { }
 }
 
 public class GameObject : Object
@@ -59,7 +60,6 @@ public class GameObject : Object
 public class Component : Object
 {
     public GameObject gameObject { get; internal set; }
-    public Transform transform => gameObject.transform;
 
     internal Component CopyTo(GameObject owner)
     {

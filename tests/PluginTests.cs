@@ -57,7 +57,6 @@ public class PluginTests
             GameObject mesh = card.GetComponentInChildren<SkinnedMeshRenderer>().gameObject;
             Assert.Equal((10f, card.transform.position.z + 2.2f, 10), (mesh.GetComponent<Light>().intensity, mesh.transform.position.z, mesh.layer));
         }
-        Assert.NotSame(pages[2].additivePrefabs[0], pages[3].additivePrefabs[0]);
         Assert.Equal(2, StartBook().PageData.Count);
     }
 

@@ -32,12 +32,16 @@ namespace adventurersbook
         [HarmonyPatch(typeof(RuleBookController), "Start")]
         public class dotherulebookforenvs
         {
+            // Destroyed at the next start, so they don't pile up.
+            private static List<GameObject> cardsoflaststart = new List<GameObject>();
             //This adds info for the page of the book this is added to
             private static void Postfix(ref RuleBookController __instance)
 
             {
                 // Numbers each card object so every page's prefab gets a distinct name.
                 int booktimes = 0;
+                cardsoflaststart.ForEach(Object.Destroy);
+                cardsoflaststart.Clear();
                 foreach (CardModificationInfo mod in SaveManager.saveFile.deathCardMods)
                 {
                     booktimes++;
@@ -60,6 +64,7 @@ namespace adventurersbook
                     // Kept across scene loads and hidden until the book shows it as an additive
                     // prefab.
                     Object.DontDestroyOnLoad(foo);
+                    cardsoflaststart.Add(foo);
                     foo.SetActive(false);
                     foo.GetComponent<SelectableCard>().SetInfo(test);
                     foo.GetComponentInChildren<PaperRenderStatsLayer>().Material.color = new Color(20, 20, 20, 20);
