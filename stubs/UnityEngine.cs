@@ -22,7 +22,6 @@ public class GameObject : Object
     public Transform transform = new();
     public int layer;
     public bool activeSelf { get; private set; } = true;
-    public GameObject gameObject => this;
 
     public GameObject(string name, GameObject parent = null)
     {

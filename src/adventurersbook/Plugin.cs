@@ -24,10 +24,8 @@ namespace adventurersbook
             // Kept so other code can find the plugin's file location after load.
             staticpath = Info.Location;
             Plugin.Log = base.Logger;
-            {
-                Harmony harmony = new Harmony(PluginGuid);
-                harmony.PatchAll();
-            }
+            Harmony harmony = new Harmony(PluginGuid);
+            harmony.PatchAll();
         }
         [HarmonyPatch(typeof(RuleBookController), "Start")]
         public class dotherulebookforenvs
@@ -60,7 +58,7 @@ namespace adventurersbook
                     // matches against.
                     finished.pageId = mod.nameReplacement;
                     GameObject foo = (GameObject)Object.Instantiate(Resources.Load("prefabs\\cards\\SelectableCard"));
-                    foo.gameObject.name = "deathcardinbook" + booktimes.ToString();
+                    foo.name = "deathcardinbook" + booktimes.ToString();
                     // Kept across scene loads and hidden until the book shows it as an additive
                     // prefab.
                     Object.DontDestroyOnLoad(foo);
@@ -71,7 +69,7 @@ namespace adventurersbook
                     foo.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.AddComponent<Light>().intensity = 10;
                     // Moves the card mesh 2.2 units along z from the root, e.g. root z 0 gives
                     // mesh z 2.2.
-                    foo.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.transform.position = new Vector3(foo.transform.position.x, foo.transform.position.y, (foo.transform.position.z) + 2.2f);
+                    foo.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.transform.position = new Vector3(foo.transform.position.x, foo.transform.position.y, foo.transform.position.z + 2.2f);
                     foo.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.layer = 10;
                     finished.additivePrefabs = new List<GameObject>() { foo };
                     finished.pagePrefab = RuleBookController.Instance.PageData[1].pagePrefab;
@@ -89,19 +87,14 @@ namespace adventurersbook
             {
                 foreach (CardModificationInfo mod2 in SaveManager.saveFile.deathCardMods)
                 {
-                    CardInfo test = CardLoader.GetCardByName("!DEATHCARD_BASE");
-                    test.Mods.Add(mod2);
+                    if (mod2.nameReplacement.ToLowerInvariant() == headerText.ToLowerInvariant())
                     {
-                        if (mod2.nameReplacement.ToLowerInvariant() == headerText.ToLowerInvariant())
-                        {
-                            // Remembers the matched name in lower case for the ShowAbility prefix
-                            // that runs next.
-                            Plugin.lastloadedability = mod2.nameReplacement.ToLowerInvariant();
-                            // Expects the first extra argument to be the page's ability.
-                            __instance.mainAbilityGroup.ShowAbility((Ability)otherArgs[0], false);
-                            return false;
-                        }
-
+                        // Remembers the matched name in lower case for the ShowAbility prefix
+                        // that runs next.
+                        Plugin.lastloadedability = mod2.nameReplacement.ToLowerInvariant();
+                        // Expects the first extra argument to be the page's ability.
+                        __instance.mainAbilityGroup.ShowAbility((Ability)otherArgs[0], false);
+                        return false;
                     }
                 }
                 // Cleared so ordinary pages fall through to the game's own content.
@@ -120,21 +113,16 @@ namespace adventurersbook
                 {
                     CardInfo test = CardLoader.GetCardByName("!DEATHCARD_BASE");
                     test.Mods.Add(mod);
+                    // Only true right after FillPage matched this card; an empty value never
+                    // equals a card name here.
+                    if (Plugin.lastloadedability == mod.nameReplacement.ToLowerInvariant())
                     {
-                        // Only true right after FillPage matched this card; an empty value never
-                        // equals a card name here.
-                        if (Plugin.lastloadedability == mod.nameReplacement.ToLowerInvariant())
-                        {
-                            AbilityInfo info = AbilitiesUtil.GetInfo(ability);
-                            __instance.nameTextMesh.text = mod.nameReplacement;
-                            // Shows the adjustments as attack/health, e.g. 2 and 1 give "2/1".
-                            string stats = mod.attackAdjustment.ToString() + "/" + mod.healthAdjustment.ToString();
-                            __instance.descriptionTextMesh.text = stats;
-                            __instance.iconRenderer.material.mainTexture = (Texture)test.portraitTex.texture;
-                            return false;
-
-                        }
-
+                        __instance.nameTextMesh.text = mod.nameReplacement;
+                        // Shows the adjustments as attack/health, e.g. 2 and 1 give "2/1".
+                        string stats = mod.attackAdjustment.ToString() + "/" + mod.healthAdjustment.ToString();
+                        __instance.descriptionTextMesh.text = stats;
+                        __instance.iconRenderer.material.mainTexture = test.portraitTex.texture;
+                        return false;
                     }
                 }
                 return true;
