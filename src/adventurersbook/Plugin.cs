@@ -45,8 +45,8 @@ namespace adventurersbook
                     booktimes++;
                     // A fresh base card per saved mod, so each page renders only its own
                     // modification.
-                    CardInfo test = CardLoader.GetCardByName("!DEATHCARD_BASE");
-                    test.Mods.Add(mod);
+                    CardInfo deathcard = CardLoader.GetCardByName("!DEATHCARD_BASE");
+                    deathcard.Mods.Add(mod);
                     Plugin.Log.LogInfo("page of " + mod.nameReplacement + " created");
                     RuleBookPageInfo finished = new RuleBookPageInfo();
                     // Page layout, ability and filler ids are copied from the second existing
@@ -57,21 +57,21 @@ namespace adventurersbook
                     // Header and page id both use the card name, which the FillPage prefix later
                     // matches against.
                     finished.pageId = mod.nameReplacement;
-                    GameObject foo = (GameObject)Object.Instantiate(Resources.Load("prefabs\\cards\\SelectableCard"));
-                    foo.name = "deathcardinbook" + booktimes.ToString();
+                    GameObject card = (GameObject)Object.Instantiate(Resources.Load("prefabs\\cards\\SelectableCard"));
+                    card.name = "deathcardinbook" + booktimes.ToString();
                     // Kept across scene loads and hidden until the book shows it as an additive
                     // prefab.
-                    Object.DontDestroyOnLoad(foo);
-                    cardsoflaststart.Add(foo);
-                    foo.SetActive(false);
-                    foo.GetComponent<SelectableCard>().SetInfo(test);
-                    foo.GetComponentInChildren<PaperRenderStatsLayer>().Material.color = new Color(20, 20, 20, 20);
-                    foo.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.AddComponent<Light>().intensity = 10;
+                    Object.DontDestroyOnLoad(card);
+                    cardsoflaststart.Add(card);
+                    card.SetActive(false);
+                    card.GetComponent<SelectableCard>().SetInfo(deathcard);
+                    card.GetComponentInChildren<PaperRenderStatsLayer>().Material.color = new Color(20, 20, 20, 20);
+                    card.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.AddComponent<Light>().intensity = 10;
                     // Moves the card mesh 2.2 units along z from the root, e.g. root z 0 gives
                     // mesh z 2.2.
-                    foo.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.transform.position = new Vector3(foo.transform.position.x, foo.transform.position.y, foo.transform.position.z + 2.2f);
-                    foo.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.layer = 10;
-                    finished.additivePrefabs = new List<GameObject>() { foo };
+                    card.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.transform.position = new Vector3(card.transform.position.x, card.transform.position.y, card.transform.position.z + 2.2f);
+                    card.GetComponentInChildren<SkinnedMeshRenderer>().gameObject.layer = 10;
+                    finished.additivePrefabs = new List<GameObject>() { card };
                     finished.pagePrefab = RuleBookController.Instance.PageData[1].pagePrefab;
                     finished.fillerAbilityIds = RuleBookController.Instance.PageData[1].fillerAbilityIds;
                     __instance.PageData.Add(finished);
@@ -85,13 +85,13 @@ namespace adventurersbook
             private static bool Prefix(ref AbilityPage __instance, string headerText, params object[] otherArgs)
 
             {
-                foreach (CardModificationInfo mod2 in SaveManager.saveFile.deathCardMods)
+                foreach (CardModificationInfo mod in SaveManager.saveFile.deathCardMods)
                 {
-                    if (mod2.nameReplacement.ToLowerInvariant() == headerText.ToLowerInvariant())
+                    if (mod.nameReplacement.ToLowerInvariant() == headerText.ToLowerInvariant())
                     {
                         // Remembers the matched name in lower case for the ShowAbility prefix
                         // that runs next.
-                        Plugin.lastloadedability = mod2.nameReplacement.ToLowerInvariant();
+                        Plugin.lastloadedability = mod.nameReplacement.ToLowerInvariant();
                         // Expects the first extra argument to be the page's ability.
                         __instance.mainAbilityGroup.ShowAbility((Ability)otherArgs[0], false);
                         return false;
@@ -111,8 +111,8 @@ namespace adventurersbook
             {
                 foreach (CardModificationInfo mod in SaveManager.saveFile.deathCardMods)
                 {
-                    CardInfo test = CardLoader.GetCardByName("!DEATHCARD_BASE");
-                    test.Mods.Add(mod);
+                    CardInfo deathcard = CardLoader.GetCardByName("!DEATHCARD_BASE");
+                    deathcard.Mods.Add(mod);
                     // Only true right after FillPage matched this card; an empty value never
                     // equals a card name here.
                     if (Plugin.lastloadedability == mod.nameReplacement.ToLowerInvariant())
@@ -121,7 +121,7 @@ namespace adventurersbook
                         // Shows the adjustments as attack/health, e.g. 2 and 1 give "2/1".
                         string stats = mod.attackAdjustment.ToString() + "/" + mod.healthAdjustment.ToString();
                         __instance.descriptionTextMesh.text = stats;
-                        __instance.iconRenderer.material.mainTexture = test.portraitTex.texture;
+                        __instance.iconRenderer.material.mainTexture = deathcard.portraitTex.texture;
                         return false;
                     }
                 }
