@@ -1,5 +1,3 @@
-// https://docs.bepinex.dev/articles/dev_guide/plugin_tutorial/2_plugin_start.html
-
 namespace boonsapi
 {
     // https://docs.bepinex.dev/articles/dev_guide/plugin_tutorial/2_plugin_start.html
