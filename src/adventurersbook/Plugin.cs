@@ -34,7 +34,6 @@ namespace adventurersbook
             private static List<GameObject> cardsoflaststart = new List<GameObject>();
             //This adds info for the page of the book this is added to
             private static void Postfix(ref RuleBookController __instance)
-
             {
                 // Numbers each card object so every page's prefab gets a distinct name.
                 int booktimes = 0;
@@ -83,7 +82,6 @@ namespace adventurersbook
         {
             //This adds the description 2
             private static bool Prefix(ref AbilityPage __instance, string headerText, params object[] otherArgs)
-
             {
                 foreach (CardModificationInfo mod in SaveManager.saveFile.deathCardMods)
                 {
@@ -107,7 +105,6 @@ namespace adventurersbook
         {
             //This adds the description 1
             private static bool Prefix(ref AbilityPageContent __instance, Ability ability, bool fillerAbility)
-
             {
                 foreach (CardModificationInfo mod in SaveManager.saveFile.deathCardMods)
                 {
